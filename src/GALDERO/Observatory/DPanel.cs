@@ -1,0 +1,13 @@
+using System.Windows.Forms;
+
+namespace GALDERO.Observatory
+{
+    public class DPanel : Panel
+    {
+        public DPanel()
+        {
+            DoubleBuffered = true;
+        }
+    }
+
+}

@@ -1,0 +1,45 @@
+/*
+ * Searches a control tree depth-first for the first descendant whose Name matches exactly,
+ * checking each child before descending into it, and returns null when nothing matches; the root
+ * itself is never compared.
+ */
+using System;
+using System.Windows.Forms;
+
+namespace GALDERO.Observatory
+{
+    public static class ExtensionMethods
+    {
+        public static Control FindControl(this Control root, string name)
+        {
+            Control ctrl;
+            var enumerator = root.Controls.GetEnumerator();
+            try
+            {
+                while (enumerator.MoveNext())
+                {
+                    ctrl = (Control)enumerator.Current;
+                    if (ctrl.Name == name)
+                    {
+                        return ctrl;
+                    }
+                    // A match deeper inside an earlier child wins over a later sibling with the
+                    // same name.
+                    Control tmp = FindControl(ctrl, name);
+                    if (tmp != null)
+                    {
+                        return tmp;
+                    }
+                }
+            }
+            finally
+            {
+                if (enumerator is IDisposable d)
+                {
+                    d.Dispose();
+                }
+            }
+            return null;
+        }
+    }
+}
