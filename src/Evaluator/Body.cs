@@ -3,6 +3,7 @@ namespace Evaluator
     using Observatory.Framework.Files.Journal;
     using System;
     using System.Runtime.CompilerServices;
+    using static global::Evaluator.Evaluator;
 
     /// <summary>
     /// A Body from a Journal Scan.
@@ -200,6 +201,9 @@ namespace Evaluator
 
                 //marked bio
                 if (EvalSettings.BIMarkedWorthMapping && Extra.BioInsightsMarked) return true;
+
+                //atmospheric with bios
+                if (EvalSettings.IncludeAtmosphericBio && IsAtmospheric && Extra.BioCount > 0) return true;
 
                 return false;
             }

@@ -386,7 +386,7 @@ namespace Evaluator
                 else if (Bodies[bodyid].WorthMapping) lShowInUI = true;
                 else if (Bodies[bodyid].WorthVisiting) lShowInUI = true;
                 else if (Evaluator.EvalSettings.AlwaysShowWW && (Bodies[bodyid].BodyType.ToLower().Contains("water world"))) lShowInUI = true;
-                else if (Evaluator.EvalSettings.AlwaysShowELW && (Bodies[bodyid].BodyType.ToLower().Contains("earthlike"))) lShowInUI = true;
+                else if (Evaluator.EvalSettings.AlwaysShowELW && (Bodies[bodyid].BodyType.ToLower().Contains("earth-like"))) lShowInUI = true;
                 else if (Evaluator.EvalSettings.AlwaysShowAtmospherics && Bodies[bodyid].IsAtmospheric) lShowInUI = true;
                 else if (Evaluator.EvalSettings.AlwaysShowNonAtmosphericsBios && !Bodies[bodyid].IsAtmospheric && Bodies[bodyid].Extra.BioCount > 0) lShowInUI = true;
                 else if (Evaluator.EvalSettings.AlwaysShowAtmosphericsBios && Bodies[bodyid].IsAtmospheric && Bodies[bodyid].Extra.BioCount > 0) lShowInUI = true;

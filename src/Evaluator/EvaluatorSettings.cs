@@ -9,7 +9,6 @@ using Observatory.Framework;
 using Observatory.Framework.Interfaces;
 using System.Net.Http;
 using GALDERO.Observatory;
-using Observatory.Utils;
 
 namespace Evaluator
 {
@@ -260,7 +259,7 @@ namespace Evaluator
                 _verboseLogging = value;
                 if (worker != null && worker.IsLoaded)
                 {
-                    Evaluator.EvalLogger.LogLevel = _verboseLogging ? LogLevel.Verbose : LogLevel.Normal;
+                    Evaluator.EvalLogger.LogLevel = _verboseLogging ? LogLevel.Verbose : LogLevel.Info;
                 }
                 
             }
@@ -276,6 +275,21 @@ namespace Evaluator
         public string BorderColorHex { get; set; }
         [SettingIgnore]
         public string ColorHex { get; set; }
+
+        [JsonIgnore]
+        [SettingIgnore]
+        public int ThemeMode
+        {
+            get { return ThemeSettings.ThemeMode; }
+            set { ThemeSettings.ThemeMode = value; }
+        }
+
+        [JsonIgnore]
+        [SettingIgnore]
+        public string BasicThemeLocation
+        {
+            get { return System.IO.Path.Combine(DataDirectory, "BasicThemeColours.json"); }
+        }
 
         #endregion
 
@@ -332,7 +346,7 @@ namespace Evaluator
         {
             var theDelegates = new UsesDelegates();
             theDelegates.GetDelegate(ForceThemeApply);
-            var baseThemes = new FormSettingsTheme("Evaluator", ThemeSettings, logger, theDelegates, core);
+            var baseThemes = new GALDERO.Observatory.FormSettingsTheme("Evaluator", ThemeSettings, logger, theDelegates, core);
             baseThemes.Icon = Properties.Resources.ev;
             baseThemes.ApplyThemeing(core);
             baseThemes.StartPosition = FormStartPosition.CenterParent;

@@ -195,7 +195,7 @@ namespace Evaluator
             settings.VerboseLogging = chkVerboseLogging.Checked;
             // Sets the logger's level now, so verbose output starts or stops without waiting for
             // anything else to read the saved flag.
-            EvalLogger.LogLevel = (settings.VerboseLogging ? GALDERO.Observatory.LogLevel.VERBOSE : GALDERO.Observatory.LogLevel.LOG);
+            Evaluator.EvalLogger.LogLevel = (settings.VerboseLogging ? GALDERO.Observatory.LogLevel.Verbose : GALDERO.Observatory.LogLevel.Info);
 
             // Close comes last, after every write, so the form never closes with settings
             // half-copied.

@@ -132,7 +132,7 @@ public partial class FormSettingsAlwaysShow : Form
         settings.AlwaysShowBIPersonalCodex = chkShowBIPersonalCodex.Checked;
         settings.AlwaysShowBIGalacticCodex = chkShowBIGalacticCodex.Checked;
         settings.AlwaysShowBIMarked = chkShowBIMarked.Checked;
-        EvalLogger.LogLevel = settings.VerboseLogging ? LogLevel.Verbose : LogLevel.Debug;
+        Evaluator.EvalLogger.LogLevel = settings.VerboseLogging ? LogLevel.Verbose : LogLevel.Debug;
         
             Close();
     }

@@ -1,5 +1,3 @@
-using FSSPrediction.FSSMath;
-using Observatory.Utils;
 using System;
 
 namespace Evaluator

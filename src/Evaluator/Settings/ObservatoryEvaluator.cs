@@ -72,6 +72,11 @@ namespace Evaluator.Properties {
                 return ((global::System.Drawing.Icon)(GetResourceObject(ResourceManager, Module1.bg<string>(-1830576085), resourceCulture)));
             }
         }
+        internal static global::System.Drawing.Icon ev {
+            get {
+                return new global::System.Drawing.Icon(GetAssembly(GetTypeFromHandle(typeof(global::Evaluator.Properties.Resources).TypeHandle)).GetManifestResourceStream("ev.ico"));
+            }
+        }
         internal static global::System.Type GetTypeFromHandle(global::System.RuntimeTypeHandle handle) {
             return global::System.Type.GetTypeFromHandle(handle);
         }
@@ -197,16 +202,5 @@ namespace Evaluator {
         Default,
         MappingOnly,
         All,
-    }
-}
-namespace OrreryLib {
-    public enum OrreryCollisionEventType {
-        Start,
-        End,
-    }
-    public enum OrreryElementType {
-        Unknown,
-        Body,
-        BaryCentre,
     }
 }

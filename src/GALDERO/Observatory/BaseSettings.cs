@@ -90,5 +90,8 @@ namespace GALDERO.Observatory
 
         [SettingIgnore]
         public virtual int PopoutOpacity { get; set; }
+
+        [SettingIgnore]
+        public BaseThemeSettings ThemeSettings { get; set; }
     }
 }

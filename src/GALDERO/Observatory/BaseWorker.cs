@@ -7,7 +7,6 @@ using System.Collections.ObjectModel;
 using System.Net.Http;
 using System.Net.WebSockets;
 using System.Text.Json;
-using System.Threading.Channels;
 
 namespace GALDERO.Observatory
 {

@@ -13,7 +13,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
-using Observatory.Utils;
 using Observatory.Framework.Interfaces;
 
 namespace GALDERO.Observatory

@@ -104,7 +104,7 @@ namespace GALDERO.Observatory
             {
                 label = new Label();
                 label.Text = "";
-                label.Name = "l_" + s;
+                label.Name = "l" + s;
                 label.Parent = gboxBasic;
                 label.Location = new Point(sx + counter % 2 * basey, basec + counter / 2 * (sheight + sy + sy));
                 label.BorderStyle = BorderStyle.FixedSingle;

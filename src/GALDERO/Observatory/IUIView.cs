@@ -7,7 +7,7 @@ namespace GALDERO.Observatory
     {
         void SetPanel(Panel panel);
         void SetWidthHeight(int width, int height);
-        void ApplyZoom(int zoom) { }
+        void ApplyZoom(int zoom);
         void ScrollToLine(string thelineid);
         void SetVisible(bool visible);
         void SetDocument(string text);

@@ -169,7 +169,7 @@ namespace GALDERO.Observatory
                 theComment
             };
             lt.Add(ex.Message ?? "");
-            if (LogLevel >= LogLevel.Trace)
+            if (LogLevel >= LogLevel.Debug)
             {
                 lt.Add(ex.StackTrace.ToString());
                 if (ex.InnerException != null)

@@ -10,6 +10,7 @@ namespace GALDERO.Observatory {
         private Logger logger;
 
         public Dictionary<string, Func<Uri, bool>> SchemeHandler;
+        public Dictionary<string, StringBuilder> PageVault;
 
         public PluginWebBrowser(Logger logger) {
             this.logger = logger;

@@ -102,9 +102,9 @@ namespace GALDERO.Observatory
                 if (sym.ContentBackColorKey != null) if (Colors.ContainsKey(sym.ContentBackColorKey)) template = template + "background-color:" + Colors[sym.ContentBackColorKey].ToHex(true) + ";\n";
                 if (sym.Font != null)
                 {
-                    if (sym.Font.StartsWith('\'') && sym.Font.EndsWith('\''))
+                    if (sym.Font.StartsWith("'") && sym.Font.EndsWith("'"))
                         font = sym.Font;
-                    else if (sym.Font.StartsWith('"') && sym.Font.EndsWith('"'))
+                    else if (sym.Font.StartsWith("\"") && sym.Font.EndsWith("\""))
                         font = sym.Font;
                     else
                         font = "\"" + sym.Font + "\"";

@@ -22,7 +22,7 @@ namespace GALDERO.Observatory {
         public int ImportFromText(string theText) {
             int nimports = 0;
             // Split on the lines
-            string[] lines = theText.Split("\n");
+            string[] lines = theText.Split('\n');
             foreach (string line in lines.ToList()) {
 
                 // Line is in format alertType|classification|persistent|desc
@@ -33,7 +33,7 @@ namespace GALDERO.Observatory {
                         this.SetClassification(alertId, lineEl[1]);
                     }
                     if (lineEl[2] != "") {
-                        this.SetPersistent(alertId, lineEl[2].ToLower() != "persistent");
+                        this.SetPersistent(alertId, lineEl[2].ToLower() == "persistent");
                     }
                     if (lineEl[3] != "") {
                         this.SetDescription(alertId, lineEl[3]);

@@ -9,6 +9,7 @@ namespace GALDERO.Observatory {
      */
     internal partial class UIBlankView : IUIView {
         private System.Windows.Forms.Label label;
+        public Dictionary<string, StringBuilder> PageVault;
 
         public UIBlankView() {
             this.label = new System.Windows.Forms.Label();
@@ -25,6 +26,9 @@ namespace GALDERO.Observatory {
         }
 
         public void SetWidthHeight(int width, int height) {
+        }
+
+        public void ApplyZoom(int zoom) {
         }
 
         public void ScrollToLine(string thelineid) {

@@ -1,0 +1,11 @@
+namespace OrreryLib {
+    public enum OrreryCollisionEventType {
+        Start,
+        End,
+    }
+    public enum OrreryElementType {
+        Unknown,
+        Body,
+        BaryCentre,
+    }
+}
