@@ -76,13 +76,17 @@ namespace Evaluator.Tests
         }
 
         [Fact]
-        public void Signals_FillCounts_AndAtmosphericBiosBecomeWorthMapping()
+        public void Signals_FillCounts_AndAtmosphericBiosAreWorthMappingOnlyWithTheSetting()
         {
-            var (worker, core) = Load(settings => settings.IncludeAtmosphericBio = true);
+            var (worker, core) = Load();
+            FeedSampleUntil(worker, "FSSAllBodiesFound");
+            Assert.Equal(2, worker.CurrentSystem.Bodies[7].Extra.BioCount);
+            Assert.False(worker.CurrentSystem.Bodies[7].WorthMapping);
+            Assert.DoesNotContain("Praea Euq AA-A h5 A 5", GridBodies(core));
+
+            (worker, core) = Load(settings => settings.IncludeAtmosphericBio = true);
             FeedSampleUntil(worker, "FSSAllBodiesFound");
             Body atmospheric = worker.CurrentSystem.Bodies[7];
-
-            Assert.Equal(2, atmospheric.Extra.BioCount);
             Assert.True(atmospheric.IsAtmospheric && atmospheric.WorthMapping);
             Assert.Contains("Praea Euq AA-A h5 A 5", GridBodies(core));
             Assert.False(atmospheric.HasVolcanism);
@@ -90,15 +94,6 @@ namespace Evaluator.Tests
             Feed(worker, SampleLines.First(line => line.Contains("SAASignalsFound")));
             Assert.Equal(1, atmospheric.Extra.GeoCount);
             Assert.True(atmospheric.HasVolcanism);
-        }
-
-        [Fact]
-        public void Signals_WithoutAtmosphericBioSetting_DoNotMakeWorthMapping()
-        {
-            var (worker, core) = Load();
-            FeedSampleUntil(worker, "FSSAllBodiesFound");
-            Assert.False(worker.CurrentSystem.Bodies[7].WorthMapping);
-            Assert.DoesNotContain("Praea Euq AA-A h5 A 5", GridBodies(core));
         }
 
         [Fact]
