@@ -1,5 +1,6 @@
 using System.Net.Http;
 using System.Net.Sockets;
+using System.Threading.Tasks;
 using GALDERO.Observatory;
 using UpdateServer;
 
@@ -38,41 +39,41 @@ namespace Evaluator.Tests
             Environment.SetEnvironmentVariable("EVALUATOR_SITE_URL", null);
         }
 
-        private VersionCheckerResult Check(bool install, bool betas, string plugin = "probe", string current = "1.0.0.0")
+        private Task<VersionCheckerResult> Check(bool install, bool betas, string plugin = "probe", string current = "1.0.0.0")
         {
-            return checker.CheckForNewVersion(install, betas, plugin, "Probe", new Version(current), "1.0.0.0").Result;
+            return checker.CheckForNewVersion(install, betas, plugin, "Probe", new Version(current), "1.0.0.0");
         }
 
         [Fact]
-        public void NewerRelease_IsDownloadedIntoThePluginsFolder_OrOnlyReported()
+        public async Task NewerRelease_IsDownloadedIntoThePluginsFolder_OrOnlyReported()
         {
-            Assert.Equal(VersionCheckerResult.UpdateAvailable, Check(false, false));
+            Assert.Equal(VersionCheckerResult.UpdateAvailable, await Check(false, false));
             Assert.Empty(Directory.GetFiles(pluginsFolder, "Probe_v*.zip"));
 
-            Assert.Equal(VersionCheckerResult.UpdateDownloaded, Check(true, false));
+            Assert.Equal(VersionCheckerResult.UpdateDownloaded, await Check(true, false));
             Assert.Equal("release", File.ReadAllText(Path.Combine(pluginsFolder, "Probe_v1.1.0.0.zip")));
-            Assert.Equal(VersionCheckerResult.UpdateAvailable, Check(true, false));
+            Assert.Equal(VersionCheckerResult.UpdateAvailable, await Check(true, false));
         }
 
         [Fact]
-        public void SameVersion_DoesNothing_BetasOnlyWithPreminor()
+        public async Task SameVersion_DoesNothing_BetasOnlyWithPreminor()
         {
-            Assert.Equal(VersionCheckerResult.None, Check(true, false, current: "1.1.0.0"));
-            Assert.Equal(new Version(1, 1, 0, 0), checker.GetLatestVersion("probe", "1.0.0.0", false).Result);
-            Assert.Equal(new Version(1, 2, 0, 0), checker.GetLatestVersion("probe", "1.0.0.0", true).Result);
-            Assert.Equal(VersionCheckerResult.UpdateDownloaded, Check(true, true, current: "1.1.0.0"));
+            Assert.Equal(VersionCheckerResult.None, await Check(true, false, current: "1.1.0.0"));
+            Assert.Equal(new Version(1, 1, 0, 0), await checker.GetLatestVersion("probe", "1.0.0.0", false));
+            Assert.Equal(new Version(1, 2, 0, 0), await checker.GetLatestVersion("probe", "1.0.0.0", true));
+            Assert.Equal(VersionCheckerResult.UpdateDownloaded, await Check(true, true, current: "1.1.0.0"));
             Assert.Equal("beta", File.ReadAllText(Path.Combine(pluginsFolder, "Probe_v1.2.0.0.zip")));
         }
 
         [Fact]
-        public void ErrorAnswers_AndUnreachableServers_AreLoggedAndChangeNothing()
+        public async Task ErrorAnswers_AndUnreachableServers_AreLoggedAndChangeNothing()
         {
-            Assert.Equal(VersionCheckerResult.None, Check(true, false, plugin: "unknown"));
+            Assert.Equal(VersionCheckerResult.None, await Check(true, false, plugin: "unknown"));
             Assert.Contains("Error response from API: NotFound", File.ReadAllText(log));
 
             Environment.SetEnvironmentVariable("EVALUATOR_API_URL", "http://127.0.0.1:1/api/version");
             var unreachable = new VersionChecker(new Logger(log), new HttpClient());
-            Assert.Equal(VersionCheckerResult.None, unreachable.CheckForNewVersion(true, false, "probe", "Probe", new Version(1, 0), "1.0.0.0").Result);
+            Assert.Equal(VersionCheckerResult.None, await unreachable.CheckForNewVersion(true, false, "probe", "Probe", new Version(1, 0), "1.0.0.0"));
             Assert.Contains("Error occurred when fetching latest version from API", File.ReadAllText(log));
             Assert.Empty(Directory.GetFiles(pluginsFolder, "Probe_v*.zip"));
         }
