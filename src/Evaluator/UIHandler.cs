@@ -131,11 +131,12 @@ namespace Evaluator
 
         private void Redraw()
         {
-            string popoutPage;
+            string popoutPage = null;
             lock (alerts)
             {
                 PageText = BuildPage(true);
-                popoutPage = BuildPage(!popoutSettings.HideButtons);
+                if (popout != null && !popout.IsDisposed)
+                    popoutPage = popoutSettings.HideButtons ? BuildPage(false) : PageText;
                 alerts.Alerts.ExceptWith(alerts.ToRemove);
                 alerts.ToRemove.Clear();
             }
@@ -145,7 +146,7 @@ namespace Evaluator
             core.ExecuteOnUIThread(() =>
             {
                 View.SetDocument(page);
-                if (popout != null && !popout.IsDisposed)
+                if (popoutPage != null)
                     popoutView.SetDocument(popoutPage);
             });
         }
@@ -182,7 +183,7 @@ namespace Evaluator
                 foreach (OutputLine line in lines)
                 {
                     html.Append($"<tr id=\"{LineId(line)}\" class=\"row{1 + row++ % 2}{(line.Map && !line.Done ? " worth" : "")}\"><td>")
-                        .Append(string.Concat(Symbols(line).Select(symbol => $"<span class=\"symbol {symbol}\"></span>")))
+                        .Append(string.Concat(Symbols(line, system.Bodies[line.BodyID]).Select(symbol => $"<span class=\"symbol {symbol}\"></span>")))
                         .Append($"</td><td>{Encode(line.Body)}</td><td>{Encode(line.Type)}</td><td>{line.Distance:N0}</td>")
                         .Append($"<td>{(line.IsLandable ? line.Gravity.ToString("0.00") : "")}</td><td>{line.CurrentValue:N0}</td><td>{line.PotentialMaxValue:N0}</td></tr>");
                 }
@@ -191,7 +192,7 @@ namespace Evaluator
             return html.Append("</body></html>").ToString();
         }
 
-        private IEnumerable<OutputSymbol> Symbols(OutputLine line)
+        private static IEnumerable<OutputSymbol> Symbols(OutputLine line, Body body)
         {
             string type = (line.Type ?? "").ToLower();
             var typeSymbol = line.IsStar ? (Part: "", Symbol: OutputSymbol.STAR) : TypeSymbols.FirstOrDefault(part => type.Contains(part.Part));
@@ -203,7 +204,7 @@ namespace Evaluator
             if (line.Extra.IsHighValue) yield return OutputSymbol.IsHighValue;
             if (line.IsLandable) yield return OutputSymbol.IsLandable;
             if (line.Extra.BioCount > 0) yield return OutputSymbol.HasBiologicals;
-            if (worker.FindSystem(line.ID64)?.Bodies[line.BodyID].HasVolcanism == true) yield return OutputSymbol.HasVolcanism;
+            if (body.HasVolcanism) yield return OutputSymbol.HasVolcanism;
             if (line.WasDiscovered) yield return OutputSymbol.WasDiscovered;
             if (line.WasMapped) yield return OutputSymbol.WasMapped;
             if (line.WasFootfalled) yield return OutputSymbol.WasFootfalled;
