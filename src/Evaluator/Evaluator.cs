@@ -205,9 +205,10 @@ namespace Evaluator
         {
             if (Systems.Count > EvalSettings.MaxSystems)
                 Systems.RemoveRange(EvalSettings.MaxSystems, Systems.Count - EvalSettings.MaxSystems);
-            UIHandler.AddAlert(UIAlertType.ReadAllCompleted);
             UpdatePersistent();
             UpdateUI();
+            // After the redraw of the systems, so the once-only alert stands on the page that shows them.
+            UIHandler.AddAlert(UIAlertType.ReadAllCompleted);
         }
 
         /// <summary>

@@ -119,8 +119,11 @@ namespace Evaluator.Tests
         {
             var (worker, core) = LoadPanel();
             worker.UIHandler.AddAlert(UIAlertType.UpdateAvailable);
-            worker.UIHandler.AddAlert(UIAlertType.ReadAllCompleted);
+            SetState(worker, core, Observatory.Framework.LogMonitorState.Realtime, Observatory.Framework.LogMonitorState.Batch);
+            Feed(worker, SampleLines);
+            SetState(worker, core, Observatory.Framework.LogMonitorState.Batch, Observatory.Framework.LogMonitorState.Realtime);
             Assert.Contains("<span class=\"symbol OK\"></span>Read All completed.", worker.UIHandler.PageText);
+            Assert.Contains(">Praea Euq AA-A h5</td>", worker.UIHandler.PageText);
             Assert.Contains("<span class=\"symbol Warn0\"></span>A new version of Evaluator is available.", worker.UIHandler.PageText);
 
             worker.UpdateUI();
