@@ -81,7 +81,7 @@ namespace Evaluator
             CurrentInstance = this;
             View = NewView();
             View.SetPanel(Panel);
-            alerts.ImportFromText(Utils.ReadResourceNew("alerts.txt"));
+            alerts.ImportFromText(Utils.ReadResource("alerts.txt"));
             InitialiseThemeStorage(false);
         }
 
@@ -104,14 +104,14 @@ namespace Evaluator
         public void InitialiseThemeStorage(bool redraw)
         {
             BaseThemeSettings themeSettings = EvalSettings.ThemeSettings;
-            Theme theme = Theme.Load(Utils.ReadResourceNew(themeSettings.ThemeFileName[themeSettings.ThemeIndex]));
+            Theme theme = Theme.Load(Utils.ReadResource(themeSettings.ThemeFileName[themeSettings.ThemeIndex]));
             string customColours = Path.Combine(core.PluginStorageFolder, themeSettings.CustomColoursFilename);
             if (themeSettings.ThemeMode == 1 && File.Exists(customColours))
                 theme.OverrideColors(File.ReadAllText(customColours));
-            string template = theme.substituteKeys(Utils.ReadResourceNew("evaluator.css"),
+            string template = theme.substituteKeys(Utils.ReadResource("evaluator.css"),
                 new Dictionary<string, string> { { "--BUTTONSIZE", EvalSettings.ButtonSizeValue.ToString() } });
             css = theme.generateStyleCSS(core.PluginStorageFolder, template)
-                + theme.generateSymbolCSS(core.PluginStorageFolder, Utils.ReadResourceNew("symbols.css"), core.PluginStorageFolder);
+                + theme.generateSymbolCSS(core.PluginStorageFolder, Utils.ReadResource("symbols.css"), core.PluginStorageFolder);
             if (redraw)
                 Redraw();
         }
