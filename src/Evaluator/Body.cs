@@ -307,6 +307,8 @@ namespace Evaluator
             PotentialMaxValue = IsStar ? GetStarValue(k, Mass, IsFirstDiscoverer, false) : GetPlanetValue(k + tk, Mass, IsFirstDiscoverer, true, !WasMapped, true, IsOdyssey, false);
             if (PotentialMaxValue >= EvalSettings.MinimumValueForWorthMapping)
                 Extra.IsHighValue = true;
+            else
+                Extra.IsHighValue = false;
         }
 
         /// <summary>

@@ -76,6 +76,7 @@ namespace Evaluator
         public EDSystem()
         {
             logger = new();
+            mainStarId = -1;
         }
 
         public EDSystem(string theName, ulong theId64, DateTime theDT, GALDERO.Observatory.Logger theLogger)

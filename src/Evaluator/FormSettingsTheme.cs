@@ -207,9 +207,8 @@ namespace Evaluator
                 {
                     logger.WriteException("ThemeSave", ex);
                     System.Windows.Forms.MessageBox.Show("Error: " + ex.Message, "An error occurred", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
-                    // After the catch, execution still goes on to store the mode and reinitialise
-                    // theme storage.
                     this.Close();
+                    return;
                 }
             }
             // Mode codes are 0 for default, 1 for basic and 2 for advanced.

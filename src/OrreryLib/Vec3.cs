@@ -118,6 +118,8 @@ namespace OrreryLib
             Vector3 normV = Vector3.Normalize(v);
 
             Vector3 rotAxis = Vector3.Cross(normX, normV);
+            if (rotAxis != Vector3.Zero)
+                rotAxis = Vector3.Normalize(rotAxis);
             float rotAngle = (float)Math.Acos(Vector3.Dot(normX, normV));
 
             Matrix4x4 rotMat = Matrix4x4.CreateFromAxisAngle(rotAxis, rotAngle);

@@ -35,6 +35,7 @@ namespace Evaluator.Tests
             Near(planet + orrery.Relative[1], orrery.Absolute[2]);
             Near(orrery.Relative[3] + orrery.Absolute[2], orrery.Absolute[3]);
             Assert.Equal(1e5, orrery.Relative[2].DistanceTo(new Vec3(0, 0, 0)), 3);
+            Near(planet * 1e-5f, new Vec3(-1, 0, 0).Rotate(orrery.Angle[2]));
 
             orrery.UpdatePositions(EpochSeconds + 1000 + Period, 0);
             Near(planet, orrery.Relative[2]);

@@ -52,7 +52,7 @@ namespace Evaluator.Tests
 
             Assert.Equal(VersionCheckerResult.UpdateDownloaded, await Check(true, false));
             Assert.Equal("release", File.ReadAllText(Path.Combine(pluginsFolder, "Probe_v1.1.0.0.zip")));
-            Assert.Equal(VersionCheckerResult.UpdateAvailable, await Check(true, false));
+            Assert.Equal(VersionCheckerResult.UpdateDownloaded, await Check(true, false));
         }
 
         [Fact]

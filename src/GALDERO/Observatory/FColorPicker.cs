@@ -126,14 +126,17 @@ namespace GALDERO.Observatory
             // picture box gives the checkerboard.
             backImage = new Bitmap(16, 16);
             using (Graphics gfx = Graphics.FromImage(backImage))
+            using (Brush light = new SolidBrush(System.Drawing.Color.FromArgb(191, 191, 191)), dark = new SolidBrush(System.Drawing.Color.FromArgb(143, 143, 143)))
             {
-                gfx.FillRectangle(new Pen(System.Drawing.Color.FromArgb(191, 191, 191)).Brush, 0, 0, 16, 16);  // Background colour
-                gfx.FillRectangle(new Pen(System.Drawing.Color.FromArgb(143, 143, 143)).Brush, 0, 0, 8, 8);  // top left
-                gfx.FillRectangle(new Pen(System.Drawing.Color.FromArgb(143, 143, 143)).Brush, 8, 8, 8, 8);  // bottom right
+                gfx.FillRectangle(light, 0, 0, 16, 16);  // Background colour
+                gfx.FillRectangle(dark, 0, 0, 8, 8);  // top left
+                gfx.FillRectangle(dark, 8, 8, 8, 8);  // bottom right
             }
 
+            pictureBox1.Image?.Dispose();
             pictureBox1.Image = backImage;
             PictureBoxExtension.TileImage(pictureBox1);
+            backImage.Dispose();
 
             // Keeps the checkerboard behind lblColor so the translucent preview is drawn over it.
             pictureBox1.SendToBack();
@@ -195,7 +198,7 @@ namespace GALDERO.Observatory
                 TextBox TheTB = (TextBox)sender;
 
                 Utils.SanitizeTextToInt(TheTB, 0, 255, 0, true);
-                if (TheTB.Text.Length == 2 && TheTB.SelectionStart == 1 && TheTB.Text.EndsWith("#"))
+                if (TheTB.Text.Length == 2 && TheTB.SelectionStart == 1 && TheTB.Text.EndsWith("0"))
                 {
                     TheTB.Text = TheTB.Text.TrimEnd('0');
                     TheTB.SelectionStart = 1;

@@ -53,6 +53,7 @@ namespace GALDERO.Observatory
             timer.AutoReset = true;
             timer.Interval = 20;
             timer.Elapsed += Timer_Elapsed;
+            timer.SynchronizingObject = this;
             timer.Stop();
             Opacity = opacity / 100.0;
             this.DoubleBuffered = true;
@@ -128,9 +129,6 @@ namespace GALDERO.Observatory
             }
             else
             {
-                if (msg.Msg == WM_NCHITTEST && (int)msg.Result == HTCLIENT)
-                    msg.Result = (IntPtr)HTCAPTION;
-
                 if (msg.Msg == WM_SYSCOMMAND)
                 {
                     IntPtr wParam = msg.WParam;
@@ -142,6 +140,8 @@ namespace GALDERO.Observatory
                 }
             }
             base.WndProc(ref msg);
+            if (msg.Msg == WM_NCHITTEST && (int)msg.Result == HTCLIENT)
+                msg.Result = (IntPtr)HTCAPTION;
         }
         public const int WM_SYSCOMMAND = 0x0112;
         public const int MY_BYPOSITION = 0x400;

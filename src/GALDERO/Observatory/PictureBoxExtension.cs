@@ -12,7 +12,7 @@ namespace GALDERO.Observatory
         public static void TileImage(this PictureBox pic)
         {
             Bitmap ret = new Bitmap(pic.Width, pic.Height);
-            Graphics g = Graphics.FromImage(ret);
+            using Graphics g = Graphics.FromImage(ret);
             for (int x = 0; x <= ret.Width; x += pic.Image.Width)
             {
                 for (int y = 0; y <= ret.Height; y += pic.Image.Height)

@@ -26,7 +26,7 @@ namespace GALDERO.Observatory {
             foreach (string line in lines.ToList()) {
 
                 // Line is in format alertType|classification|persistent|desc
-                var lineEl = line.Split('|').ToList();
+                var lineEl = (line + "|||").Split('|').ToList();
                 if (Enum.IsDefined(typeof(UIAlertType), lineEl[0])) {
                     UIAlertType alertId = (UIAlertType)Enum.Parse(typeof(UIAlertType), lineEl[0]);
                     if (lineEl[1] != "") {

@@ -120,7 +120,7 @@ public class VersionChecker
 			if (existingZipFiles.Count > 0)
 			{
 				this.logger.WriteLog($"Update for {pluginName} already downloaded: {existingZipFiles[0].Name}.");
-				return downloadSuccessful;
+				return true;
 			}
 
 			using (var client = new WebClient())
