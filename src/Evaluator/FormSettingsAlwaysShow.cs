@@ -62,9 +62,9 @@ public partial class FormSettingsAlwaysShow : Form
     private void BtnHelpPopoutDisplay_Click(object sender, EventArgs e)
     {
         MessageBox.Show(
-            /*<3BD20BB7>*/"To display EDSM and EDSM2 information in a popout window, check the box in left column DectFSS->Display EDSM Details.\n" +
-                        "And, uncheck the box in right column DectFSS->EDSM Details Save this window open?"/*</3BD20BB7>*/
-            , /*<2BA78A07>*/"Popout EDSM/EDSM2 Instructions"/*</2BA78A07>*/
+            "To display EDSM and EDSM2 information in a popout window, check the box in left column DectFSS->Display EDSM Details.\n" +
+                        "And, uncheck the box in right column DectFSS->EDSM Details Save this window open?"
+            , "Popout EDSM/EDSM2 Instructions"
             , MessageBoxButtons.OK, MessageBoxIcon.Information);
     }
 
@@ -75,10 +75,10 @@ public partial class FormSettingsAlwaysShow : Form
     /// <param name="e"></param>
     private void BtnHelpAlwaysShow_Click(object sender, EventArgs e)
     {
-        MessageBox.Show(/*<E9E28C35>*/"In addition to what has been selected in the main window, planets meeting the set criteria will be shown. For example, " +
+        MessageBox.Show("In addition to what has been selected in the main window, planets meeting the set criteria will be shown. For example, " +
                                 "if you continue to select \"TF\" in the main window and also select \"High BIOs\", the map will show all TFs as well as planets with high bio " +
-                                "(value ≥ 1,000,000 cr) potential."/*</E9E28C35>*/
-            , /*<DE926285>*/"Always Show Objects with Certain Value(s)"/*</DE926285>*/
+                                "(value ≥ 1,000,000 cr) potential."
+            , "Always Show Objects with Certain Value(s)"
             , MessageBoxButtons.OK, MessageBoxIcon.Information);
     }
 
@@ -191,9 +191,9 @@ public partial class FormSettingsAlwaysShow : Form
         gboxAlwaysShow.Controls.Add(chkShowBIGalacticCodex);
         gboxAlwaysShow.Controls.Add(chkShowBIMarked);
         gboxAlwaysShow.Controls.Add(btnHelpAlwaysShow);
-        gboxAlwaysShow.Font = new Font(/*<DD3A29DA>*/"Segoe UI"/*</DD3A29DA>*/, 9F, FontStyle.Bold);
+        gboxAlwaysShow.Font = new Font("Segoe UI", 9F, FontStyle.Bold);
         gboxAlwaysShow.Location = new Point(8, 12);
-        gboxAlwaysShow.Name = /*<88726E7D>*/"gboxAlwaysShow"/*</88726E7D>*/;
+        gboxAlwaysShow.Name = "gboxAlwaysShow";
         gboxAlwaysShow.Size = new Size(681, 221);
         gboxAlwaysShow.TabIndex = 0;
         gboxAlwaysShow.TabStop = false;
@@ -202,9 +202,9 @@ public partial class FormSettingsAlwaysShow : Form
         // chkShowMainStar
         // 
         chkShowMainStar.AutoSize = true;
-        chkShowMainStar.Font = new Font(/*<DD3A29DA>*/"Segoe UI"/*</DD3A29DA>*/, /*<B79DA897>*/9F/*</B79DA897>*/);
+        chkShowMainStar.Font = new Font("Segoe UI", 9F);
         chkShowMainStar.Location = new Point(6, 22);
-        chkShowMainStar.Name = /*<DD966443>*/"chkShowMainStar"/*</DD966443>*/;
+        chkShowMainStar.Name = "chkShowMainStar";
         chkShowMainStar.Size = new Size(76, 19);
         chkShowMainStar.TabIndex = 0;
         chkShowMainStar.Text = "Main Star";
@@ -213,9 +213,9 @@ public partial class FormSettingsAlwaysShow : Form
         // chkShowELWs
         // 
         chkShowELWs.AutoSize = true;
-        chkShowELWs.Font = new Font(/*<DD3A29DA>*/"Segoe UI"/*</DD3A29DA>*/, /*<B79DA897>*/9F/*</B79DA897>*/);
+        chkShowELWs.Font = new Font("Segoe UI", 9F);
         chkShowELWs.Location = new Point(6, 47);
-        chkShowELWs.Name = /*<0AB4AAF3>*/"chkShowELWs"/*</0AB4AAF3>*/;
+        chkShowELWs.Name = "chkShowELWs";
         chkShowELWs.Size = new Size(114, 19);
         chkShowELWs.TabIndex = 1;
         chkShowELWs.Text = "Earthlike Worlds";
@@ -224,9 +224,9 @@ public partial class FormSettingsAlwaysShow : Form
         // chkShowWaterWorlds
         // 
         chkShowWaterWorlds.AutoSize = true;
-        chkShowWaterWorlds.Font = new Font(/*<DD3A29DA>*/"Segoe UI"/*</DD3A29DA>*/, /*<B79DA897>*/9F/*</B79DA897>*/);
+        chkShowWaterWorlds.Font = new Font("Segoe UI", 9F);
         chkShowWaterWorlds.Location = new Point(6, 72);
-        chkShowWaterWorlds.Name = /*<512FD53D>*/"chkShowWaterWorlds"/*</512FD53D>*/;
+        chkShowWaterWorlds.Name = "chkShowWaterWorlds";
         chkShowWaterWorlds.Size = new Size(95, 19);
         chkShowWaterWorlds.TabIndex = 2;
         chkShowWaterWorlds.Text = "Water Worlds";
@@ -235,9 +235,9 @@ public partial class FormSettingsAlwaysShow : Form
         // chkShowTerraformables
         // 
         chkShowTerraformables.AutoSize = true;
-        chkShowTerraformables.Font = new Font(/*<DD3A29DA>*/"Segoe UI"/*</DD3A29DA>*/, /*<B79DA897>*/9F/*</B79DA897>*/);
+        chkShowTerraformables.Font = new Font("Segoe UI", 9F);
         chkShowTerraformables.Location = new Point(6, 97);
-        chkShowTerraformables.Name = /*<FEE60E90>*/"chkShowTerraformables"/*</FEE60E90>*/;
+        chkShowTerraformables.Name = "chkShowTerraformables";
         chkShowTerraformables.Size = new Size(104, 19);
         chkShowTerraformables.TabIndex = 3;
         chkShowTerraformables.Text = "Terraformables";
@@ -257,9 +257,9 @@ public partial class FormSettingsAlwaysShow : Form
         // chkShowAtmosphericLandables
         // 
         chkShowAtmosphericLandables.AutoSize = true;
-        chkShowAtmosphericLandables.Font = new Font(/*<DD3A29DA>*/"Segoe UI"/*</DD3A29DA>*/, /*<B79DA897>*/9F/*</B79DA897>*/);
+        chkShowAtmosphericLandables.Font = new Font("Segoe UI", 9F);
         chkShowAtmosphericLandables.Location = new Point(6, 147);
-        chkShowAtmosphericLandables.Name = /*<6C6A7D55>*/"chkShowAtmosphericLandables"/*</6C6A7D55>*/;
+        chkShowAtmosphericLandables.Name = "chkShowAtmosphericLandables";
         chkShowAtmosphericLandables.Size = new Size(147, 19);
         chkShowAtmosphericLandables.TabIndex = 4;
         chkShowAtmosphericLandables.Text = "Atmospheric Landables";
@@ -268,9 +268,9 @@ public partial class FormSettingsAlwaysShow : Form
         // chkShowAtmosphericsWithBios
         // 
         chkShowAtmosphericsWithBios.AutoSize = true;
-        chkShowAtmosphericsWithBios.Font = new Font(/*<DD3A29DA>*/"Segoe UI"/*</DD3A29DA>*/, /*<B79DA897>*/9F/*</B79DA897>*/);
+        chkShowAtmosphericsWithBios.Font = new Font("Segoe UI", 9F);
         chkShowAtmosphericsWithBios.Location = new Point(6, 172);
-        chkShowAtmosphericsWithBios.Name = /*<BFF00A67>*/"chkShowAtmosphericsWithBios"/*</BFF00A67>*/;
+        chkShowAtmosphericsWithBios.Name = "chkShowAtmosphericsWithBios";
         chkShowAtmosphericsWithBios.Size = new Size(150, 19);
         chkShowAtmosphericsWithBios.TabIndex = 5;
         chkShowAtmosphericsWithBios.Text = "Atmos with Biologicals";
@@ -279,9 +279,9 @@ public partial class FormSettingsAlwaysShow : Form
         // chkShowNonAtmosphericsWithBios
         // 
         chkShowNonAtmosphericsWithBios.AutoSize = true;
-        chkShowNonAtmosphericsWithBios.Font = new Font(/*<DD3A29DA>*/"Segoe UI"/*</DD3A29DA>*/, /*<B79DA897>*/9F/*</B79DA897>*/);
+        chkShowNonAtmosphericsWithBios.Font = new Font("Segoe UI", 9F);
         chkShowNonAtmosphericsWithBios.Location = new Point(6, 197);
-        chkShowNonAtmosphericsWithBios.Name = /*<19050CE2>*/"chkShowNonAtmosphericsWithBios"/*</19050CE2>*/;
+        chkShowNonAtmosphericsWithBios.Name = "chkShowNonAtmosphericsWithBios";
         chkShowNonAtmosphericsWithBios.Size = new Size(176, 19);
         chkShowNonAtmosphericsWithBios.TabIndex = 6;
         chkShowNonAtmosphericsWithBios.Text = "Non-Atmos with Biologicals";
@@ -290,9 +290,9 @@ public partial class FormSettingsAlwaysShow : Form
         // chkShowBIHighValue
         // 
         chkShowBIHighValue.AutoSize = true;
-        chkShowBIHighValue.Font = new Font(/*<DD3A29DA>*/"Segoe UI"/*</DD3A29DA>*/, /*<B79DA897>*/9F/*</B79DA897>*/);
+        chkShowBIHighValue.Font = new Font("Segoe UI", 9F);
         chkShowBIHighValue.Location = new Point(331, 22);
-        chkShowBIHighValue.Name = /*<1C23613A>*/"chkShowBIHighValue"/*</1C23613A>*/;
+        chkShowBIHighValue.Name = "chkShowBIHighValue";
         chkShowBIHighValue.Size = new Size(239, 19);
         chkShowBIHighValue.TabIndex = 7;
         chkShowBIHighValue.Text = "Bio Value >= 1,000,000 cr (High BIOs)";
@@ -301,9 +301,9 @@ public partial class FormSettingsAlwaysShow : Form
         // chkShowBIPersonalCodex
         // 
         chkShowBIPersonalCodex.AutoSize = true;
-        chkShowBIPersonalCodex.Font = new Font(/*<DD3A29DA>*/"Segoe UI"/*</DD3A29DA>*/, /*<B79DA897>*/9F/*</B79DA897>*/);
+        chkShowBIPersonalCodex.Font = new Font("Segoe UI", 9F);
         chkShowBIPersonalCodex.Location = new Point(331, 47);
-        chkShowBIPersonalCodex.Name = /*<5B9F16C0>*/"chkShowBIPersonalCodex"/*</5B9F16C0>*/;
+        chkShowBIPersonalCodex.Name = "chkShowBIPersonalCodex";
         chkShowBIPersonalCodex.Size = new Size(215, 19);
         chkShowBIPersonalCodex.TabIndex = 8;
         chkShowBIPersonalCodex.Text = "Not in Personal Codex (New BIOs)";
@@ -312,9 +312,9 @@ public partial class FormSettingsAlwaysShow : Form
         // chkShowBIGalacticCodex
         // 
         chkShowBIGalacticCodex.AutoSize = true;
-        chkShowBIGalacticCodex.Font = new Font(/*<DD3A29DA>*/"Segoe UI"/*</DD3A29DA>*/, /*<B79DA897>*/9F/*</B79DA897>*/);
+        chkShowBIGalacticCodex.Font = new Font("Segoe UI", 9F);
         chkShowBIGalacticCodex.Location = new Point(331, 72);
-        chkShowBIGalacticCodex.Name = /*<6CF0E95A>*/"chkShowBIGalacticCodex"/*</6CF0E95A>*/;
+        chkShowBIGalacticCodex.Name = "chkShowBIGalacticCodex";
         chkShowBIGalacticCodex.Size = new Size(212, 19);
         chkShowBIGalacticCodex.TabIndex = 9;
         chkShowBIGalacticCodex.Text = "Not in Galactic Codex (First BIOs)";
@@ -323,9 +323,9 @@ public partial class FormSettingsAlwaysShow : Form
         // chkShowBIMarked
         // 
         chkShowBIMarked.AutoSize = true;
-        chkShowBIMarked.Font = new Font(/*<DD3A29DA>*/"Segoe UI"/*</DD3A29DA>*/, /*<B79DA897>*/9F/*</B79DA897>*/);
+        chkShowBIMarked.Font = new Font("Segoe UI", 9F);
         chkShowBIMarked.Location = new Point(331, 97);
-        chkShowBIMarked.Name = /*<09A1DD5A>*/"chkShowBIMarked"/*</09A1DD5A>*/;
+        chkShowBIMarked.Name = "chkShowBIMarked";
         chkShowBIMarked.Size = new Size(195, 19);
         chkShowBIMarked.TabIndex = 10;
         chkShowBIMarked.Text = "Marked (Edit Details to Change)";
@@ -333,9 +333,9 @@ public partial class FormSettingsAlwaysShow : Form
         // 
         // btnHelpAlwaysShow
         // 
-        btnHelpAlwaysShow.Font = new Font(/*<DD3A29DA>*/"Segoe UI"/*</DD3A29DA>*/, /*<B79DA897>*/9F/*</B79DA897>*/);
+        btnHelpAlwaysShow.Font = new Font("Segoe UI", 9F);
         btnHelpAlwaysShow.Location = new Point(644, 192);
-        btnHelpAlwaysShow.Name = /*<CFF48E95>*/"btnHelpAlwaysShow"/*</CFF48E95>*/;
+        btnHelpAlwaysShow.Name = "btnHelpAlwaysShow";
         btnHelpAlwaysShow.Size = new Size(31, 23);
         btnHelpAlwaysShow.TabIndex = 11;
         btnHelpAlwaysShow.Text = "A?";
@@ -344,10 +344,10 @@ public partial class FormSettingsAlwaysShow : Form
         // btnSave
         // 
         btnSave.Location = new Point(568, 239);
-        btnSave.Name = /*<B2FF2B3D>*/"btnSave"/*</B2FF2B3D>*/;
+        btnSave.Name = "btnSave";
         btnSave.Size = new Size(121, 27);
         btnSave.TabIndex = 1;
-        btnSave.Text = /*<48C26D3A>*/"Close"/*</48C26D3A>*/;
+        btnSave.Text = "Close";
         btnSave.UseVisualStyleBackColor = true;
         btnSave.Click += new EventHandler(btnSave_Click);
         // 
@@ -359,8 +359,8 @@ public partial class FormSettingsAlwaysShow : Form
         Controls.Add(btnSave);
         Controls.Add(gboxAlwaysShow);
         FormBorderStyle = FormBorderStyle.Fixed3D;
-        Name = /*<35CF4437>*/"FormSettingsAlwaysShow"/*</35CF4437>*/;
-        Text = /*<B40B2238>*/"System Display - Always Show Advanced"/*</B40B2238>*/;
+        Name = "FormSettingsAlwaysShow";
+        Text = "System Display - Always Show Advanced";
         Load += new EventHandler(FormSettingsAdvanced_Load);
         gboxAlwaysShow.ResumeLayout(false);
         gboxAlwaysShow.PerformLayout();
