@@ -172,23 +172,23 @@ namespace Evaluator
 
                 if (IsStar) return false;
 
-                var bins = false;
+                var withinMaxDistance = false;
 
                 if (PotentialMaxValue >= EvalSettings.MinimumValueForWorthMapping || EvalSettings.MinimumValueForWorthMapping == 0)
                 {
                     var bodyType = BodyType.ToLower();
 
                     if (bodyType == "earth-like body")
-                        bins = Distance <= EvalSettings.MaxDistanceELW || EvalSettings.MaxDistanceELW == 0;
+                        withinMaxDistance = Distance <= EvalSettings.MaxDistanceELW || EvalSettings.MaxDistanceELW == 0;
                     else if (bodyType == "water world")
-                        bins = Distance <= EvalSettings.MaxDistanceWW || EvalSettings.MaxDistanceWW == 0;
+                        withinMaxDistance = Distance <= EvalSettings.MaxDistanceWW || EvalSettings.MaxDistanceWW == 0;
                     else if (bodyType == "ammonia world")
-                        bins = Distance <= EvalSettings.MaxDistanceAW || EvalSettings.MaxDistanceAW == 0;
+                        withinMaxDistance = Distance <= EvalSettings.MaxDistanceAW || EvalSettings.MaxDistanceAW == 0;
                     else
-                        bins = Distance <= EvalSettings.MaxDistanceOther || EvalSettings.MaxDistanceOther == 0;
+                        withinMaxDistance = Distance <= EvalSettings.MaxDistanceOther || EvalSettings.MaxDistanceOther == 0;
                 }
 
-                if (bins) return true;
+                if (withinMaxDistance) return true;
 
                 //personal codex
                 if (EvalSettings.BIPersonalCodexWorthMapping && Extra.BioInsightsPersonalCodex) return true;

@@ -36,7 +36,7 @@ public partial class FormSettingsAlwaysShow : Form
     /// </summary>
     /// <param name="sender"></param>
     /// <param name="e"></param>
-    private void FormSettingsAdvanced_Load(object sender, EventArgs e)
+    private void FormSettingsAlwaysShow_Load(object sender, EventArgs e)
     {
             chkShowMainStar.Checked = settings.AlwaysShowMain;
             chkShowELWs.Checked = settings.AlwaysShowELW;
@@ -361,7 +361,7 @@ public partial class FormSettingsAlwaysShow : Form
         FormBorderStyle = FormBorderStyle.Fixed3D;
         Name = "FormSettingsAlwaysShow";
         Text = "System Display - Always Show Advanced";
-        Load += new EventHandler(FormSettingsAdvanced_Load);
+        Load += new EventHandler(FormSettingsAlwaysShow_Load);
         gboxAlwaysShow.ResumeLayout(false);
         gboxAlwaysShow.PerformLayout();
         ResumeLayout(false);

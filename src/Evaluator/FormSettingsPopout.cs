@@ -36,7 +36,7 @@ namespace Evaluator
             settings = theSettings;
         }
 
-        private void FormSettingsAdvanced_Load(object sender, EventArgs e)
+        private void FormSettingsPopout_Load(object sender, EventArgs e)
         {
             // Popout
             chkPopoutAlwaysShow.CheckedChanged += ChkPopoutAlwaysShow_CheckedChanged;
@@ -307,7 +307,7 @@ namespace Evaluator
             FormBorderStyle = FormBorderStyle.Fixed3D;
             Name = "FormSettingsPopout";
             Text = "Popout Settings";
-            Load += new EventHandler(FormSettingsAdvanced_Load);
+            Load += new EventHandler(FormSettingsPopout_Load);
             gboxPopoutOptions.ResumeLayout(false);
             gboxPopoutOptions.PerformLayout();
             ResumeLayout(false);

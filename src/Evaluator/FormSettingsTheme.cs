@@ -148,14 +148,14 @@ namespace Evaluator
         private void colour_DoubleClick(object sender, System.EventArgs e)
         {
             System.Windows.Forms.Label lbl = (System.Windows.Forms.Label)sender;
-            string prefix = lbl.Name.Substring(1);
+            string key = lbl.Name.Substring(1);
             this.colorDialog1.Color = lbl.BackColor;
             if (colorDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 lbl.BackColor = colorDialog1.Color;
                 // Only R, G and B are stored, so any alpha from the dialog is dropped.
-                if (themeColors.ContainsKey(prefix)) { themeColors[prefix] = new ThemeColor(lbl.BackColor.R, lbl.BackColor.G, lbl.BackColor.B); }
-                else { themeColors.Add(prefix, new ThemeColor(lbl.BackColor.R, lbl.BackColor.G, lbl.BackColor.B)); }
+                if (themeColors.ContainsKey(key)) { themeColors[key] = new ThemeColor(lbl.BackColor.R, lbl.BackColor.G, lbl.BackColor.B); }
+                else { themeColors.Add(key, new ThemeColor(lbl.BackColor.R, lbl.BackColor.G, lbl.BackColor.B)); }
             }
         }
 
@@ -182,10 +182,10 @@ namespace Evaluator
 
         private void SetColor(System.Windows.Forms.Label lbl, System.Collections.Generic.HashSet<int> tc)
         {
-            string prefix = lbl.Name.Substring(1);
+            string key = lbl.Name.Substring(1);
             // Precedence is saved colour, then default colour, then magenta for a key in neither.
-            if (themeColors.ContainsKey(prefix)) { lbl.BackColor = System.Drawing.Color.FromArgb(themeColors[prefix].R, themeColors[prefix].G, themeColors[prefix].B); }
-            else if (defaultTheme.Colors.ContainsKey(prefix)) { lbl.BackColor = System.Drawing.Color.FromArgb(defaultTheme.Colors[prefix].R, defaultTheme.Colors[prefix].G, defaultTheme.Colors[prefix].B); }
+            if (themeColors.ContainsKey(key)) { lbl.BackColor = System.Drawing.Color.FromArgb(themeColors[key].R, themeColors[key].G, themeColors[key].B); }
+            else if (defaultTheme.Colors.ContainsKey(key)) { lbl.BackColor = System.Drawing.Color.FromArgb(defaultTheme.Colors[key].R, defaultTheme.Colors[key].G, defaultTheme.Colors[key].B); }
             else { lbl.BackColor = System.Drawing.Color.Magenta; }
             // ToOle gives the 0x00BBGGRR integer form that ColorDialog.CustomColors uses.
             tc?.Add(System.Drawing.ColorTranslator.ToOle(lbl.BackColor));

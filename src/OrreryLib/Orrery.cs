@@ -186,7 +186,7 @@ public class Orrery
         int i = BodyIDToIndexLookup[bodyid];
         double AscendingNodeSpace  = AscendingNode[i];
         double PeriapsisSpace      = Periapsis[i];
-        double OrbitalInclination1 = OrbitalInclination[i];
+        double InclinationSpace    = OrbitalInclination[i];
         double _EccentricAnomaly   = EccentricAnomaly(tDateTimeDouble,
                                                       MeanAnomalyDateTimeAsDouble[i],
                                                         OrbitalPeriod[i],
@@ -194,15 +194,15 @@ public class Orrery
                                                         Eccentricity[i]);
         double X1                  = SemiMajorAxis[i] * (Math.Cos(_EccentricAnomaly) - Eccentricity[i]);
         double X2                  = SemiMajorAxis[i] * (Math.Sin(_EccentricAnomaly) * Math.Sqrt(1 - Math.Pow(Eccentricity[i], 2.0)));
-        double Angle1              = Math.Atan2(X2, X1);
+        double TrueAnomaly         = Math.Atan2(X2, X1);
         double Mag                 = Math.Sqrt((X1 * X1) + (X2 * X2));
-        double A                   = PeriapsisSpace + Angle1;
+        double A                   = PeriapsisSpace + TrueAnomaly;
 
-        Relative[i] = new Vec3(Mag * ((Math.Cos(AscendingNodeSpace) * Math.Cos(A)) - (Math.Sin(AscendingNodeSpace) * Math.Sin(A) * Math.Cos(OrbitalInclination1))),
-                                Mag * ((Math.Sin(AscendingNodeSpace) * Math.Cos(A)) + (Math.Cos(AscendingNodeSpace) * Math.Sin(A) * Math.Cos(OrbitalInclination1))),
-                                Mag * ((Math.Sin(A) * Math.Sin(OrbitalInclination1))));
+        Relative[i] = new Vec3(Mag * ((Math.Cos(AscendingNodeSpace) * Math.Cos(A)) - (Math.Sin(AscendingNodeSpace) * Math.Sin(A) * Math.Cos(InclinationSpace))),
+                                Mag * ((Math.Sin(AscendingNodeSpace) * Math.Cos(A)) + (Math.Cos(AscendingNodeSpace) * Math.Sin(A) * Math.Cos(InclinationSpace))),
+                                Mag * ((Math.Sin(A) * Math.Sin(InclinationSpace))));
 
-        EcAngle[i] = new Vec3(A, _EccentricAnomaly, Angle1);
+        EcAngle[i] = new Vec3(A, _EccentricAnomaly, TrueAnomaly);
         Angle[i]   = Relative[i].CalculateRotationMatrix();
     }
 
@@ -246,7 +246,7 @@ public class Orrery
     
     public bool CheckForCollisions(int arg)
     {
-        var ff = false;
+        var collisionEnded = false;
         if (_listOfBodiesToCompare.Count == 0)
         {
             GenerateListOfBodiesToCompare();
@@ -259,18 +259,18 @@ public class Orrery
             int body1 = _listOfBodiesToCompare[i].Item1;
             int body2 = _listOfBodiesToCompare[i].Item2;
             
-            var im = (Absolute[body1].x - Absolute[body2].x) * (Absolute[body1].x - Absolute[body2].x) +
-                     (Absolute[body1].y - Absolute[body2].y) * (Absolute[body1].y - Absolute[body2].y) + 
-                     (Absolute[body1].z - Absolute[body2].z) * (Absolute[body1].z - Absolute[body2].z);
+            var distanceSquared = (Absolute[body1].x - Absolute[body2].x) * (Absolute[body1].x - Absolute[body2].x) +
+                                  (Absolute[body1].y - Absolute[body2].y) * (Absolute[body1].y - Absolute[body2].y) + 
+                                  (Absolute[body1].z - Absolute[body2].z) * (Absolute[body1].z - Absolute[body2].z);
             
-            var fd = _preCalcRadius[i];
-            if (fd <= im)
+            var radiiSquared = _preCalcRadius[i];
+            if (radiiSquared <= distanceSquared)
             {
                 // no collision
                 if (_currentCollisions.Contains(i))
                 {
                     _currentCollisions.Remove(i);
-                    ff = true;
+                    collisionEnded = true;
                     CollisionEvents.Add(
                         new OrreryCollisionEvent()
                         {
@@ -303,15 +303,15 @@ public class Orrery
             }
         }
 
-        return ff;
+        return collisionEnded;
     }
 
     private void GenerateListOfBodiesToCompare()
     {
         foreach (var body1 in BodyIDToIndexLookup.Keys.OrderBy(x => x))
         {
-            var xx = BodyIDToIndexLookup.Keys.OrderBy(x => x).Where(x => x > body1);
-            foreach (int body2 in xx)
+            var laterBodies = BodyIDToIndexLookup.Keys.OrderBy(x => x).Where(x => x > body1);
+            foreach (int body2 in laterBodies)
             {
                 int i = BodyIDToIndexLookup[body1];
                 int ii = BodyIDToIndexLookup[body2];

@@ -24,7 +24,7 @@ namespace GALDERO.Observatory {
             SchemeHandler = new Dictionary<string, Func<Uri, bool>>();
             this.SchemeHandler.Add("https", this.HandleHTTPSUri);
 
-            this.Navigating += new WebBrowserNavigatingEventHandler(webBrowser1_Navigating);
+            this.Navigating += new WebBrowserNavigatingEventHandler(PluginWebBrowser_Navigating);
 
             IsWebBrowserContextMenuEnabled = false;
 
@@ -103,7 +103,7 @@ namespace GALDERO.Observatory {
             }
         }
 
-        private void webBrowser1_Navigating(object sender, WebBrowserNavigatingEventArgs e) {
+        private void PluginWebBrowser_Navigating(object sender, WebBrowserNavigatingEventArgs e) {
             string scheme = null;
             try {
                 scheme = e.Url.Scheme.ToLower();
