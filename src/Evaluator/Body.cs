@@ -2,7 +2,6 @@ namespace Evaluator
 {
     using Observatory.Framework.Files.Journal;
     using System;
-    using System.Runtime.CompilerServices;
     using static global::Evaluator.Evaluator;
 
     /// <summary>
@@ -164,7 +163,6 @@ namespace Evaluator
         /// <remarks>Checks the upper difference limit as specified in <see href="P:Evaluator.EvalSettings"/> too.</remarks>
         public bool WorthMapping
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 var handle = OverrideIsWorthMapping;
@@ -244,7 +242,6 @@ namespace Evaluator
         /// <param name="scan">The Journal Scan event.</param>
         /// <param name="extra">The <see cref="BodyExtra" />.</param>
         /// <param name="theIsOdyssey">Is the Body from Odyssey?</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Body(Scan scan, bool theIsOdyssey, BodyExtra extra)
         {
             Extra = extra;
@@ -325,7 +322,6 @@ namespace Evaluator
         /// Gets the k value.
         /// </summary>
         /// <param name="terraforming">if set to <c>true</c> [terraforming].</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private double GetK(bool terraforming)
         {
             double result = 0;

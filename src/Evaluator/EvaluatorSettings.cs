@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using System.Text.Json.Serialization;
@@ -97,7 +96,6 @@ namespace Evaluator
         [SettingBackingValue("NativeOutput")]
         public Dictionary<String, Object> NativeOutputDict
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return new Dictionary<String, Object>
@@ -124,7 +122,6 @@ namespace Evaluator
         public int MaxSystems { get; set; }
         public Dictionary<String, Object> ButtonSizeDict
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return new Dictionary<String, Object>
@@ -341,7 +338,6 @@ namespace Evaluator
             settings.Dispose();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ConfigureThemingAction()
         {
             var theDelegates = new UsesDelegates();
@@ -363,7 +359,6 @@ namespace Evaluator
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public EvaluatorSettings()
         {
             MinimumBodyValue = 10000;

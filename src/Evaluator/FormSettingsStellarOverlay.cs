@@ -4,7 +4,6 @@ using GALDERO.Observatory;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using static GALDERO.Observatory.Utils;
 
@@ -96,7 +95,6 @@ namespace Evaluator
             lblBackground.Visible = chkStOvCustomColours.Checked;
         }
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void btnSave_Click(object sender, EventArgs e)
         {
             Save();
@@ -141,7 +139,6 @@ namespace Evaluator
         /// <summary>
         /// Opens a dialog to choose a Color and saves it in the settings
         /// </summary>
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void lblColour_DoubleClick(Object sender, System.EventArgs e)
         {
             string theColourString;
@@ -203,7 +200,6 @@ namespace Evaluator
             }
         }
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void btnCustomColours_Click(object sender, EventArgs e)
         {
             //send specific notification colours
@@ -278,7 +274,6 @@ namespace Evaluator
         /// Required method for Designer support - do not modify
         /// the contents of this method with the code editor.
         /// </summary>
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void InitializeComponent()
         {
             btnSave = new Button();

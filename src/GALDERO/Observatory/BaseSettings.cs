@@ -3,7 +3,6 @@ using System.Net.Http;
 using Observatory.Framework;
 using Observatory.Framework.Interfaces;
 using System.Text.Json.Serialization;
-using System.Runtime.CompilerServices;
 
 namespace GALDERO.Observatory
 {
@@ -17,7 +16,7 @@ namespace GALDERO.Observatory
         protected string URLKey;
         protected string Version;
         protected string logFolder;
-        protected virtual string _logName { [MethodImpl(MethodImplOptions.NoInlining)] get => "_logname.log"; }
+        protected virtual string _logName { get => "_logname.log"; }
 
         /// <summary>
         /// Initialise the object with the provided inputs.

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 
 namespace GALDERO.Observatory
 {
@@ -10,7 +9,6 @@ namespace GALDERO.Observatory
         public List<string> ThemeFullName { get; set; }
         public List<string> ThemeFileName { get; set; }
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public BaseThemeSettings()
         {
             ThemeIndex = 0;
@@ -21,7 +19,6 @@ namespace GALDERO.Observatory
 
         public string CustomColoursFilename
         {
-            [MethodImplAttribute(MethodImplOptions.NoInlining)]
             get { return $"CustomColours_{ThemeIndex}.3p"; }
         }
     }

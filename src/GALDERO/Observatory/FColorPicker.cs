@@ -10,7 +10,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 using Observatory.Framework.Interfaces;
@@ -74,7 +73,6 @@ namespace GALDERO.Observatory
             Initialise();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void setUpCMenu()
         {
             cMenu = new ContextMenuStrip();
@@ -144,7 +142,6 @@ namespace GALDERO.Observatory
             doingUpdate = false;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void CMenu_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
             // Any clipboard or parse exception is swallowed, and the click then has no effect.
@@ -180,7 +177,6 @@ namespace GALDERO.Observatory
 
         public string ColorAsARGB
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 // Alpha first, two uppercase hex digits per channel: A=128, R=255, G=0, B=16 gives
@@ -189,7 +185,6 @@ namespace GALDERO.Observatory
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void Txt_TextChanged(object sender, EventArgs e)
         {
             if (!doingUpdate)
@@ -217,7 +212,6 @@ namespace GALDERO.Observatory
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void TrkBar_ValueChanged(object sender, EventArgs e)
         {
             if (!doingUpdate)
@@ -307,7 +301,6 @@ namespace GALDERO.Observatory
             base.Dispose(disposing);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeComponent()
         {
             labelR = new Label();

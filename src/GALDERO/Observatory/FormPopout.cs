@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Timers;
 using System.Windows.Forms;
@@ -182,7 +181,6 @@ namespace GALDERO.Observatory
             return true;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void Initialise()
         {
             Panel = new Panel();

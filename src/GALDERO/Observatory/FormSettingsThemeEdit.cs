@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using System.Windows.Forms;
@@ -53,7 +52,6 @@ namespace GALDERO.Observatory
             Initialise();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void Initialise()
         {
             this.Text = pluginName + " Theme Editor";
@@ -231,7 +229,6 @@ namespace GALDERO.Observatory
             this.Close();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void Save()
         {
             // Save theme colours
@@ -251,7 +248,6 @@ namespace GALDERO.Observatory
 
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnReset_Click(object sender, EventArgs e)
         {
             // Delete custom theme colours
@@ -296,7 +292,6 @@ namespace GALDERO.Observatory
             base.Dispose(disposing);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeComponent()
         {
             this.gboxBasic = new GroupBox();

@@ -13,7 +13,6 @@ namespace GALDERO.Observatory
         public LogLevel LogLevel
         {
             get => _loglevel;
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _loglevel = value;
@@ -67,7 +66,6 @@ namespace GALDERO.Observatory
         /// <param name="theFunc">calling method</param>
         /// <param name="theString">String to write</param>
         /// <param name="theLevel">Severity log level</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void WriteLog(string theFunc, string theString, LogLevel theLevel)
         {
             WriteLog(new List<String> { theFunc + ":" + theString }, theLevel);
@@ -77,7 +75,6 @@ namespace GALDERO.Observatory
         /// </summary>
         /// <param name="theFunc">calling method</param>
         /// <param name="theString">String to write</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void WriteLog(string theFunc, string theString)
         {
             WriteLog(new List<String> { theFunc + ":" + theString }, LogLevel.Info);
@@ -88,7 +85,6 @@ namespace GALDERO.Observatory
         /// <param name="method">Method writing to log</param>
         /// <param name="theString">String to write</param>
         /// <param name="theLevel">Severity log level</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void WriteLog(MethodBase method, string theString, LogLevel theLevel)
         {
             WriteLog(new List<String> { "Plugin " + (method == null ? "[N/A]" : GetMethodContextName(method)) + ":" + theString }, theLevel);
@@ -116,7 +112,6 @@ namespace GALDERO.Observatory
         /// </summary>
         /// <param name="theLines">List of Strings</param>
         /// <param name="theLevel">Harshness level of log entries</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void WriteLog(List<String> theLines, LogLevel theLevel)
         {
             if (theLevel <= LogLevel)
@@ -151,7 +146,6 @@ namespace GALDERO.Observatory
         /// </summary>
         /// <param name="method">Method where error occurred</param>
         /// <param name="ex">Exception that occurred</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void WriteException(MethodBase method, Exception ex)
         {
             WriteException((method == null ? "[N/A]" : GetMethodContextName(method)), ex);
@@ -161,7 +155,6 @@ namespace GALDERO.Observatory
         /// </summary>
         /// <param name="theComment">Comment to add</param>
         /// <param name="ex">Exception that occurred</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void WriteException(string theComment, Exception ex)
         {
             List<String> lt = new List<String>()
@@ -184,7 +177,6 @@ namespace GALDERO.Observatory
         /// </summary>
         /// <param name="method">Eventual referenced method</param>
         /// <returns>Name of method if found, error message otherwise</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private string GetMethodContextName(System.Reflection.MethodBase method)
         {
             if (method.DeclaringType.GetInterfaces().Any(i => i == typeof(IAsyncStateMachine)))

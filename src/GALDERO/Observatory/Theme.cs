@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.CompilerServices;
 using System.Text.Json.Serialization;
 using System.Text.Json;
 
@@ -22,7 +21,6 @@ namespace GALDERO.Observatory
             SymbolLookup = new Dictionary<OutputSymbol, ThemeSymbol>();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal string generateStyleCSS(string localpath, string template)
         {
             string csscolors = "";
@@ -73,7 +71,6 @@ namespace GALDERO.Observatory
             return template;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal string generateSymbolCSS(string localpath, string template, string defaultimagepath)
         {
             string symcss = "";

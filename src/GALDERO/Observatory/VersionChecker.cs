@@ -4,7 +4,6 @@ using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
-using System.Runtime.CompilerServices;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using System.Threading.Tasks;
@@ -25,7 +24,6 @@ public class VersionChecker
 	/// <summary>
 	/// Constructor for the VersionChecker.
 	/// </summary>
-	[MethodImpl(MethodImplOptions.NoInlining)]
 	public VersionChecker() { }
 
 	/// <summary>
@@ -33,7 +31,6 @@ public class VersionChecker
 	/// </summary>
 	/// <param name="theLogger"></param>
 	/// <param name="theHttpClient"></param>
-	[MethodImpl(MethodImplOptions.NoInlining)]
 	public VersionChecker(Logger theLogger, HttpClient theHttpClient)
 	{
 		this.baseAPIURL = ObservatoryUris.ApiUrl;
@@ -103,7 +100,6 @@ public class VersionChecker
 	/// <param name="pluginName"></param>
 	/// <param name="version"></param>
 	/// <returns></returns>
-	[MethodImpl(MethodImplOptions.NoInlining)]
 	public bool AttemptDownload(string plugin, string pluginName, string version)
 	{
 		var downloadSuccessful = false;
