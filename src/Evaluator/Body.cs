@@ -165,8 +165,7 @@ namespace Evaluator
         {
             get
             {
-                var handle = OverrideIsWorthMapping;
-                if (handle.HasValue) return handle.Value;
+                if (OverrideIsWorthMapping.HasValue) return OverrideIsWorthMapping.Value;
 
                 if (IsStar) return false;
 
@@ -214,8 +213,7 @@ namespace Evaluator
         {
             get
             {
-                var handle = OverrideIsWorthMapping;
-                if (handle.HasValue) return handle.Value;
+                if (OverrideIsWorthMapping.HasValue) return OverrideIsWorthMapping.Value;
 
                 return Extra.PluginWorthVisiting;
             }

@@ -155,12 +155,10 @@ namespace Evaluator
         {
             get
             {
-                int id;
                 int lValue = 0;
 
-                foreach (int lKey in Bodies.Keys)
+                foreach (int id in Bodies.Keys)
                 {
-                    id = lKey;
                     lValue += Bodies[id].WorthMapping ? Bodies[id].PotentialMaxValue : Bodies[id].CurrentValue;
                 }
 
@@ -199,7 +197,6 @@ namespace Evaluator
             get
             {
                 bool allMapped = true;
-                int bodyId;
                 int numMapped = 0;
 
                 int lValue = 0;
@@ -208,10 +205,8 @@ namespace Evaluator
                 {
                     if (Bodies.Count == TotalBodies)
                     {
-                        foreach (int lKey in Bodies.Keys)
+                        foreach (int bodyId in Bodies.Keys)
                         {
-                            bodyId = lKey;
-
                             if (Bodies[bodyId].IsStar) continue;
 
                             if (Bodies[bodyId].IsMapped)
@@ -262,9 +257,8 @@ namespace Evaluator
             MainStarBonus = 0;   // 500cr * no bodies in system
             int numBodies = 0;
 
-            foreach (int lKey in Bodies.Keys)
+            foreach (int id in Bodies.Keys)
             {
-                var id = lKey;
                 numBodies++;
                 if (id != mainStarId)
                     MainStarBonus += Bodies[id].MainBonusValue;
@@ -301,13 +295,8 @@ namespace Evaluator
         {
             int lStarId = -1;
 
-            KeyValuePair<int, Body> lBody;
-
-            using IEnumerator<KeyValuePair<int, Body>> theEnum = Bodies.OrderBy(x => x.Key).GetEnumerator();
-
-            while (theEnum.MoveNext())
+            foreach (KeyValuePair<int, Body> lBody in Bodies.OrderBy(x => x.Key))
             {
-                lBody = theEnum.Current;
                 // The lStarId check keeps the first, lowest-ID star even though the loop goes on
                 // over the remaining bodies.
                 if (lBody.Value.IsStar && lStarId == -1)
@@ -323,19 +312,14 @@ namespace Evaluator
         /// </summary>
         public int GetBodyIdFromVisitOrder(int theOrder)
         {
-            Body lBody;
             int lBodyID = -1;
 
-            using (Dictionary<int, Body>.ValueCollection.Enumerator theEnum = Bodies.Values.GetEnumerator())
+            foreach (Body lBody in Bodies.Values)
             {
-                while (theEnum.MoveNext())
+                if (lBody.VisitOrder == theOrder)
                 {
-                    lBody = theEnum.Current;
-                    if (lBody.VisitOrder == theOrder)
-                    {
-                        lBodyID = lBody.BodyID;
-                        break;
-                    }
+                    lBodyID = lBody.BodyID;
+                    break;
                 }
             }
 
@@ -344,11 +328,8 @@ namespace Evaluator
 
         public void ResetVisitOrder()
         {
-            using (Dictionary<int, Body>.ValueCollection.Enumerator theEnum = Bodies.Values.GetEnumerator())
-            {
-                while (theEnum.MoveNext())
-                    theEnum.Current.VisitOrder = 0;
-            }
+            foreach (Body lBody in Bodies.Values)
+                lBody.VisitOrder = 0;
         }
 
         /// <summary>

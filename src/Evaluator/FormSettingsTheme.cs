@@ -166,18 +166,15 @@ namespace Evaluator
         public void ApplyThemeing(IObservatoryCore core)
         {
             core?.RegisterControl(this);
-            int idx = 0;
             var customColours = new System.Collections.Generic.HashSet<int>();
             foreach (System.Windows.Forms.Label clbl in clabels)
             {
                 core?.UnregisterControl(clbl);
                 SetColor(clbl, customColours);
-                idx++;
             }
             // The HashSet removes duplicates, so swatches sharing a colour fill one custom slot in
             // the colour dialog.
             colorDialog1.CustomColors = [.. customColours];
-            return;
         }
 
         private void SetColor(System.Windows.Forms.Label lbl, System.Collections.Generic.HashSet<int> tc)

@@ -12,31 +12,18 @@ namespace GALDERO.Observatory
     {
         public static Control FindControl(this Control root, string name)
         {
-            Control ctrl;
-            var enumerator = root.Controls.GetEnumerator();
-            try
+            foreach (Control ctrl in root.Controls)
             {
-                while (enumerator.MoveNext())
+                if (ctrl.Name == name)
                 {
-                    ctrl = (Control)enumerator.Current;
-                    if (ctrl.Name == name)
-                    {
-                        return ctrl;
-                    }
-                    // A match deeper inside an earlier child wins over a later sibling with the
-                    // same name.
-                    Control tmp = FindControl(ctrl, name);
-                    if (tmp != null)
-                    {
-                        return tmp;
-                    }
+                    return ctrl;
                 }
-            }
-            finally
-            {
-                if (enumerator is IDisposable d)
+                // A match deeper inside an earlier child wins over a later sibling with the
+                // same name.
+                Control tmp = FindControl(ctrl, name);
+                if (tmp != null)
                 {
-                    d.Dispose();
+                    return tmp;
                 }
             }
             return null;

@@ -130,11 +130,10 @@ namespace GALDERO.Observatory
             {
                 if (msg.Msg == WM_SYSCOMMAND)
                 {
-                    IntPtr wParam = msg.WParam;
-                    int result = wParam.ToInt32();
-                    if (funcs.ContainsKey(result))
+                    int menuId = msg.WParam.ToInt32();
+                    if (funcs.ContainsKey(menuId))
                     {
-                        funcs[result]();
+                        funcs[menuId]();
                     }
                 }
             }
@@ -161,7 +160,6 @@ namespace GALDERO.Observatory
 
         public bool ToggleTitle()
         {
-            var menuheight = SystemInformation.MenuHeight;
             ShowTitleBar = !ShowTitleBar;
             var height = Height;
             var width = Width;
@@ -208,8 +206,7 @@ namespace GALDERO.Observatory
         public void ResizePopupPanel()
         {
             var rec = RectangleToScreen(ClientRectangle);
-            var top = Top;
-            Panel.Width = Width - (ShowTitleBar ? 0 : 0);
+            Panel.Width = Width;
             Panel.Height = Height - (ShowTitleBar ? SystemInformation.HorizontalScrollBarHeight : 0);
         }
     }

@@ -184,7 +184,6 @@ namespace GALDERO.Observatory
                 core.RegisterControl(this);
             }
 
-            int lblcount = 0;
             HashSet<int> tc = new HashSet<int>();
             foreach (Label label in clabels)
             {
@@ -194,8 +193,6 @@ namespace GALDERO.Observatory
                 {
                     core.UnregisterControl(label);
                 }
-
-                lblcount++;
             }
             colorDialog1.CustomColors = tc.ToArray();
         }

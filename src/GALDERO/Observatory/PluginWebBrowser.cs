@@ -126,9 +126,9 @@ namespace GALDERO.Observatory {
             SHDocVw.InternetExplorer objIE = this.ActiveXInstance as SHDocVw.InternetExplorer;
             SHDocVw.OLECMDID param = SHDocVw.OLECMDID.OLECMDID_OPTICAL_ZOOM;
             SHDocVw.OLECMDEXECOPT cmdexecopt = SHDocVw.OLECMDEXECOPT.OLECMDEXECOPT_DODEFAULT;
-            object pvaIn = (object)zoom;
-            object pvaOut = (object)IntPtr.Zero;
-            ((SHDocVw.IWebBrowser2)objIE).ExecWB(param, cmdexecopt, ref pvaIn, ref pvaOut);
+            object pvaIn = zoom;
+            object pvaOut = IntPtr.Zero;
+            objIE.ExecWB(param, cmdexecopt, ref pvaIn, ref pvaOut);
         }
 
         /**
@@ -246,8 +246,8 @@ namespace GALDERO.Observatory {
         public List<HtmlElement> getElementsByTagAndClassName(string tag = "", string className = "") {
             List<HtmlElement> matches = new List<HtmlElement>();
 
-            bool tagDefined = String.IsNullOrEmpty(tag) ? false : true;
-            bool classNameDefined = String.IsNullOrEmpty(className) ? false : true;
+            bool tagDefined = !String.IsNullOrEmpty(tag);
+            bool classNameDefined = !String.IsNullOrEmpty(className);
 
             // Nothing to search for
             if (!tagDefined && !classNameDefined) {

@@ -77,16 +77,14 @@ namespace GALDERO.Observatory
             string hovercss = "";
             string? font = "";
             string ipath = string.IsNullOrEmpty(Settings.ThemePath) ? defaultimagepath : Settings.ThemePath;
-            OutputSymbol currsymbol;
             ThemeSymbol sym;
             string symbol;
             string url;
 
             if (SymbolLookup == null) return template;
 
-            foreach(OutputSymbol curr in SymbolLookup.Keys)
+            foreach(OutputSymbol currsymbol in SymbolLookup.Keys)
             {
-                currsymbol = curr;
                 sym = SymbolLookup[currsymbol];
 
                 if (sym.SupressMouseOver == null || sym.SupressMouseOver == false)

@@ -28,8 +28,7 @@ namespace GALDERO.Observatory
         {
             if (Parent != null)
             {
-                Bitmap bmp = new Bitmap(Parent.Width, Parent.Height);
-                try
+                using (Bitmap bmp = new Bitmap(Parent.Width, Parent.Height))
                 {
                     // A higher child index means further back in the z-order, so this picks the
                     // overlapping siblings behind the label and draws the backmost first so nearer
@@ -55,10 +54,6 @@ namespace GALDERO.Observatory
 
                     TextRenderer.DrawText(e.Graphics, Text, Font, ClientRectangle, ForeColor, Color.Transparent);
                 }
-                finally
-                {
-                    bmp.Dispose();
-                }
             }
         }
 
@@ -72,12 +67,8 @@ namespace GALDERO.Observatory
             {
                 // Values outside 0 to 255 are ignored but still cause a repaint; 0 leaves no tint
                 // and 255 gives a solid one.
-                if (value >= 0)
-                {
-                    if (value <= 255)
-
-                        opacity = value;
-                }
+                if (value >= 0 && value <= 255)
+                    opacity = value;
 
                 Invalidate();
             }

@@ -33,8 +33,6 @@ public class VersionChecker
 	/// <param name="theHttpClient"></param>
 	public VersionChecker(Logger theLogger, HttpClient theHttpClient)
 	{
-		this.baseAPIURL = ObservatoryUris.ApiUrl;
-		this.baseURL = ObservatoryUris.StaticSiteUrl;
 		this.logger = theLogger;
 		this.httpClient = theHttpClient;
 	}
