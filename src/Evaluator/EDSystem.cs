@@ -269,7 +269,7 @@ namespace Evaluator
             if (numBodies < TotalBodies)
             {
                 if (mainStarId >= 0)
-                    MainStarBonus = MainStarBonus + (int)Math.Round((TotalBodies - numBodies) * 500 * (Bodies[mainStarId].IsFirstDiscoverer ? 2.6 : 1));
+                    MainStarBonus = MainStarBonus + (int)Math.Round((TotalBodies - numBodies) * 500 * (Bodies[mainStarId].IsFirstDiscoverer ? Body.FIRST_DISCOVERY_MULTIPLIER : 1));
             }
         }
 

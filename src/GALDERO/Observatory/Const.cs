@@ -6,10 +6,9 @@ namespace GALDERO.Observatory
     public class Const
     {
         /// <summary>
-        /// This value is int.MinValue, kept apart from the -1000 series of message and subcommand
-        /// errors.
+        /// Kept apart from the -1000 series of message and subcommand errors.
         /// </summary>
-        public const int ERR_PLUGIN_NOT_REGISTERED = -2147483648;
+        public const int ERR_PLUGIN_NOT_REGISTERED = int.MinValue;
         public const int ERR_MESSAGE_IS_NULL = -1000;
         public const int ERR_MESSAGE_IS_DUPE = -1001;
         public const int ERR_SUBCOMMAND_DISABLED = -1002;

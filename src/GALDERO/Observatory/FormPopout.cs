@@ -124,7 +124,7 @@ namespace GALDERO.Observatory
         {
             if (msg.Msg == WM_NCCALCSIZE && msg.WParam.ToInt32() == 1 && !ShowTitleBar)
             {
-                msg.Result = (IntPtr)0;
+                msg.Result = IntPtr.Zero;
             }
             else
             {
