@@ -20,10 +20,10 @@ namespace GALDERO.Observatory
                 }
                 // A match deeper inside an earlier child wins over a later sibling with the
                 // same name.
-                Control tmp = FindControl(ctrl, name);
-                if (tmp != null)
+                Control found = FindControl(ctrl, name);
+                if (found != null)
                 {
-                    return tmp;
+                    return found;
                 }
             }
             return null;
